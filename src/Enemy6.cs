@@ -1,0 +1,79 @@
+using UnityEngine;
+
+public class Enemy6 : GenericEnemy
+{
+    public Transform upperWeapon;
+
+    private bool first;
+    private WavesController wavesController;
+
+    public Enemy6()
+    {
+        targetOffset = new Vector3(0f, 0.5f, 0f);
+    }
+    public override void Awake()
+    {
+        base.Awake();
+        wavesController = GameObject.Find("LevelController").GetComponent<WavesController>();
+    }
+
+    private void OnEnable()
+    {
+        if (first && !LevelController.secondBoss)
+        {
+            LevelController.currentBoss = this;
+
+            LevelController.secondBoss = true;
+            LevelController.isBossWave = true;
+            WavesController.TriggerInfoTextWaveEvent("DEFEAT THE SENTINEL ", true);
+        }
+        InGameController.TriggerWaveChangedEvent();
+    }
+
+    private void OnDisable()
+    {
+        first = true;
+    }
+
+    public override void LookAtTarget()
+    {
+        base.LookAtTarget();
+        upperWeapon.LookAt(target.position + targetOffset);
+    }
+
+    public override void HitEnemy(float value)
+    {
+        base.HitEnemy(value);
+        InGameController.TriggerWaveChangedEvent();
+        Enemy6 enemy6 = this;
+        LevelController.currentBoss = enemy6;
+        if (enemy6)
+        {
+            lifeBarGO.SetActive(false);
+        }
+    }
+
+    public override void KillEnemy()
+    {
+        base.KillEnemy();
+        var enemies = GameObject.FindGameObjectsWithTag("Enemy");
+        foreach (GameObject obj in enemies)
+        {
+            obj.GetComponent<GenericEnemy>().followPlayer = false;
+
+            float[] allDistances = new float[wavesController.spawningPointHolder[0].childCount];
+            float currentDistance;
+            float minDist = Mathf.Infinity;
+            for (int i = 0; i < wavesController.spawningPointHolder[0].childCount; i++)
+            {
+                allDistances[i] = Vector3.Distance(transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
+                currentDistance = allDistances[i];
+                if (currentDistance < minDist)
+                {
+                    minDist = currentDistance;
+                    unfollowingPos = wavesController.spawningPointHolder[0].GetChild(i).position;
+                }
+            }
+        }
+    }
+}
