@@ -2,6 +2,7 @@ using UnityEngine;
 
 public partial class CameraPerspectiveZom : MonoBehaviour
 {
+    public GameObject Player;
     public float minZoom = 50;
     public float maxZoom = 80;
     public float maxJumpZoom = 160;

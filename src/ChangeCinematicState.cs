@@ -7,6 +7,8 @@ using MirzaBeig.ParticleSystems;
 
 public partial class ChangeCinematicState : MonoBehaviour
 {
+    public GameObject playerCutscene;
+    public GameObject currentPlayerCutscene;
     public Transform[] cinematicCameras;
     Transform player;
     public Transform playerDestination;

@@ -3,6 +3,10 @@ using UnityEngine.AI;
 
 public partial class CutsceneCharacterController : MonoBehaviour
 {
+    public GameObject trigger;
+    public GameObject player;
+    public GameObject items;
+    public GameObject[] thrusters;
     Transform playerFinishDestination;
     Rigidbody rb;
     public float transitionSpeed;

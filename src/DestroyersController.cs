@@ -3,6 +3,7 @@ using UnityEngine;
 
 public partial class DestroyersController : MonoBehaviour
 {
+    public GameObject cameraPos;
     public int distanceForCamera;
 
     private void Awake()

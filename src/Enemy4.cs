@@ -88,7 +88,7 @@ public class Enemy4 : GenericEnemy
                         if (currentDistance < minDist)
                         {
                             minDist = currentDistance;
-                            unfollowingPos = wavesController.spawningPointHolder[0].GetChild(i).position;
+                            obj.GetComponent<GenericEnemy>().unfollowingPos = wavesController.spawningPointHolder[0].GetChild(i).position;
                         }
                     }
                 }

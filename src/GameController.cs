@@ -4,6 +4,7 @@ public partial class GameController : MonoBehaviour {
     public bool deleteData;
 
     public static GameController current;
+    public static GameObject soundHolder;
     private Canvas canvas;
     private Canvas loadingCanvas;
     public static bool mainSoundOnScene;

@@ -12,6 +12,7 @@ public abstract partial class GenericPopup : MonoBehaviour {
     private RectTransform rectTransform;
     private RectTransform canvas;
     public bool isOnSceneStart = false;
+    private GameObject lastInterface;
     private float timeForTween = 0.4f;
 
     public virtual void Awake() {
@@ -94,6 +95,7 @@ public abstract partial class GenericPopup : MonoBehaviour {
 
     private void OnDestroy() {
         this.DisablePopup();
+        this.assetsController.TriggerPopupWasClosedEvent(this.lastInterface);
     }
 
     /**

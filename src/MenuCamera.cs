@@ -10,6 +10,8 @@ public partial class MenuCamera : MonoBehaviour {
     public float timeForTween = 1.2f, timeForRotation = 1.5f;
     public Vector2 pitchMinMax = new Vector2(-40, 85);
     public float rotationSmoothTime = .12f;
+    Vector3 defaultCameraPos;
+    Vector3 defaultCameraRot;
 
     // Camera viewing handler
     bool interactable = true;

@@ -41,6 +41,12 @@ public class PausePopup : MonoBehaviour {
         LevelController.instance.ResumeGame();
     }
 
+    // iTween calls it by name when the resume slide ends.
+    void DeactivatePanel()
+    {
+        gameObject.SetActive(false);
+    }
+
     public void RestartButton()
     {
         // areYouSure tells the exit popup what to confirm: 0 for restart, 1 for menu.

@@ -38,9 +38,9 @@ public class PrimaryWeaponPanel : MonoBehaviour
     }
     private void SetUpgradePrice()
     {
-        // The price and level text show MAX once the weapon level reaches the length of the
+        // The price and level text show MAX once the weapon level reaches the last index of the
         // upgradePrice array.
-        if(gameStatus.gameSaves.currentGunWeapon.level < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
+        if(gameStatus.gameSaves.currentGunWeapon.level + 1 < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
         {
             // This shows the price of the next level, at index level + 1. For example, at level 2
             // it shows upgradePrice[3].
@@ -55,9 +55,9 @@ public class PrimaryWeaponPanel : MonoBehaviour
     }
     private void SetUpgradeLevelText()
     {
-        if(gameStatus.gameSaves.currentGunWeapon.level < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
+        if(gameStatus.gameSaves.currentGunWeapon.level + 1 < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
         {
-            upgradeLevelText.text = "LEVEL " + (gameStatus.gameSaves.currentPrimaryWeapon.level + 1);
+            upgradeLevelText.text = "LEVEL " + (gameStatus.gameSaves.currentGunWeapon.level + 1);
         }
         else
         {

@@ -55,7 +55,7 @@ public class SpecialWeaponPanel : MonoBehaviour {
     {
         // The upgrade button is disabled at the top level, and nothing in this class enables it
         // again.
-        if (playerProperties.specialWeaponLevel.level < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
+        if (playerProperties.currentSpecialWeapon.level + 1 < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
         {
             upgradePriceText.text = gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.currentSpecialWeapon.level + 1].ToString();
         }
@@ -68,7 +68,7 @@ public class SpecialWeaponPanel : MonoBehaviour {
 
     private void SetUpgradeLevelText()
     {
-        if (playerProperties.specialWeaponLevel.level < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
+        if (playerProperties.currentSpecialWeapon.level + 1 < gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice.Length)
         {
             upgradeLevelText.text = "LEVEL " + (playerProperties.currentSpecialWeapon.level + 1);
         }
@@ -98,7 +98,7 @@ public class SpecialWeaponPanel : MonoBehaviour {
 
         gameStatus.gameSaves.money -= gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.currentSpecialWeapon.level + 1];
 
-        playerProperties.specialWeaponLevel.level += 1;
+        playerProperties.currentSpecialWeapon.level += 1;
         playerProperties.armorLevel.level += 1;
         topInfoPanel.UpdateMoney();
         SetUpgradePrice();

@@ -2,6 +2,12 @@ using UnityEngine;
 
 public partial class TutorialController : MonoBehaviour
 {
+    public GameObject joystick;
+    public GameObject touchpad;
+    public GameObject coverArrow;
+    public GameObject arrow;
+    public GameObject specialButton;
+    public GameObject switchButton;
     #region Variables
 
     ETCJoystick joystickETC;

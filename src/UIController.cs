@@ -1,6 +1,10 @@
 using UnityEngine;
 
 public partial class UIController : MonoBehaviour {
+    public GameObject primaryWeaponObject;
+    public GameObject secondaryWeaponObject;
+    public GameObject currentWeaponSelected;
+    public GameObject nextWeaponSelected;
 
     void Start()
     {

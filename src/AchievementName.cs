@@ -1,0 +1,3 @@
+public enum AchievementName {
+    achievement_upgrader
+}

@@ -1,0 +1,3 @@
+public enum MoveTween {
+    MoveTo, ScaleTo, MoveFrom, ScaleFrom, RotateTo, RotateFrom, RotateBy
+}

@@ -1,0 +1,2 @@
+/** Raised once when the player's life reaches zero. */
+public delegate void PlayerDeath();
