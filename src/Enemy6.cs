@@ -56,6 +56,7 @@ public class Enemy6 : GenericEnemy
     public override void KillEnemy()
     {
         base.KillEnemy();
+        LevelController.isBossWave = false;
         var enemies = GameObject.FindGameObjectsWithTag("Enemy");
         foreach (GameObject obj in enemies)
         {

@@ -19,7 +19,10 @@ public class LevelController : MonoBehaviour {
         scorePerLevel = 0;
         firstBoss = secondBoss = intermediateBoss = isBossWave = false;
         currentBoss = null;
-        // Time stays stopped across a restart from the pause popup.
+    }
+
+    private void OnDestroy() {
+        // Leaving the level from the pause popup (restart or menu) lets time run again.
         Time.timeScale = 1;
     }
 

@@ -13,8 +13,8 @@ public class MenuTests {
         Material[] materials = { new Material(), new Material(), new Material() };
         for (int i = 1; i < 3; i++) {
             SkinProperties skin = ScreensPopupsTests.AddButton(skins, "Skin" + i).gameObject.AddComponent<SkinProperties>();
-            ScreensPopupsTests.Set(skin, "skinMaterial", materials[i]);
-            ScreensPopupsTests.Set(skin, "skinIndex", i);
+            Serialized.Set(skin, "skinMaterial", materials[i]);
+            Serialized.Set(skin, "skinIndex", i);
         }
         ScreensPopupsTests.Click("Skin2");
         Assert.Equal((2, materials[2]), (BootSaveTests.Saved().currentPlayer, character.material));

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,9 +10,6 @@ public class ValueProbe : MonoBehaviour {
 }
 
 public class ScreensPopupsTests {
-    internal static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-
     internal static Button AddButton(Transform parent, string name) {
         GameObject button = new GameObject(name, typeof(RectTransform), typeof(Button));
         button.transform.SetParent(parent, false);
@@ -28,14 +24,14 @@ public class ScreensPopupsTests {
         popup.GetComponent<CanvasGroup>().interactable = false;
         SettingsPopup settings = popup.GetComponent<SettingsPopup>();
         foreach (string name in new[] { "soundOffButton", "onlyFXButton", "soundAllOn", "gameControlButton", "replyTutorialButton" }) {
-            Set(settings, name, AddButton(popup.transform, name));
+            Serialized.Set(settings, name, AddButton(popup.transform, name));
         }
         foreach (string panel in new[] { "tutorialConfirmPanel", "gameControlPanel" }) {
             GameObject child = new GameObject(panel, typeof(RectTransform));
             child.transform.SetParent(popup.transform, false);
-            Set(settings, panel, child);
+            Serialized.Set(settings, panel, child);
         }
-        Set(settings, "yesTutorialConfirmButton", AddButton(popup.transform.Find("tutorialConfirmPanel"), "yesTutorialConfirmButton"));
+        Serialized.Set(settings, "yesTutorialConfirmButton", AddButton(popup.transform.Find("tutorialConfirmPanel"), "yesTutorialConfirmButton"));
         AddButton(popup.transform, "CloseButton_SettingsPopup");
         Resources.Register("Popups/SettingsPopup", popup);
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -38,5 +39,15 @@ public static class TestWorld {
         GameObject canvas = new GameObject(name, typeof(RectTransform), typeof(Canvas));
         ((RectTransform)canvas.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
         return canvas;
+    }
+}
+
+// Sets serialized fields as a scene file does (private and internal ones too): name, value pairs.
+public static class Serialized {
+    public static T Set<T>(T target, params object[] pairs) {
+        for (int i = 0; i < pairs.Length; i += 2) {
+            target.GetType().GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, pairs[i + 1]);
+        }
+        return target;
     }
 }

@@ -15,14 +15,14 @@ public class UpgradeShopTests {
         panel.transform.SetParent(tabs, false);
         new GameObject("OtherTab", typeof(RectTransform)).transform.SetParent(tabs, false);
         foreach (string name in new[] { "tabButton", "upgradeButton" }) {
-            ScreensPopupsTests.Set(panel, name, ScreensPopupsTests.AddButton(panel.transform, name));
+            Serialized.Set(panel, name, ScreensPopupsTests.AddButton(panel.transform, name));
         }
         foreach (string name in new[] { "upgradeLevelText", "upgradePriceText" }) {
-            ScreensPopupsTests.Set(panel, name, new GameObject(name, typeof(Text)).GetComponent<Text>());
+            Serialized.Set(panel, name, new GameObject(name, typeof(Text)).GetComponent<Text>());
         }
         TopInfoPanel top = new GameObject("TopInfoPanel", typeof(Text)).AddComponent<TopInfoPanel>();
         top.moneyText = top.GetComponent<Text>();
-        ScreensPopupsTests.Set(panel, "topInfoPanel", top);
+        Serialized.Set(panel, "topInfoPanel", top);
         Host.Frame();
         return panel;
     }

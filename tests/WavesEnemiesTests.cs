@@ -1,18 +1,7 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-
-// Sets serialized fields as a scene file does (private and internal ones too): name, value pairs.
-public static class Serialized {
-    public static T Set<T>(T target, params object[] pairs) {
-        for (int i = 0; i < pairs.Length; i += 2) {
-            target.GetType().GetField((string)pairs[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, pairs[i + 1]);
-        }
-        return target;
-    }
-}
 
 // Issue 8: waves, enemies and bosses, the special weapon, the player's death.
 public class WavesEnemiesTests {
