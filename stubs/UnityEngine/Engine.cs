@@ -122,7 +122,7 @@ namespace UnityEngine {
 
     public sealed class CanvasGroup : Component {
         public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true;
+        public bool interactable = true;
     }
 
     public sealed class AudioClip : Object { }
@@ -171,9 +171,8 @@ namespace UnityEngine {
     }
 
     public sealed class Animator : Behaviour {
-        // The last trigger set (host side).
-        public string lastTrigger;
-        public void SetTrigger(string name) => this.lastTrigger = name;
+        // There is no animation here.
+        public void SetTrigger(string name) { }
     }
 
     public sealed class Material : Object { }
@@ -208,7 +207,7 @@ namespace UnityEngine.AI {
     public sealed class NavMeshAgent : Behaviour {
         public float speed = 3.5f;
         public Vector3 destination;
-        public bool isStopped, hasPath;
+        private bool hasPath;
 
         public bool Warp(Vector3 newPosition) {
             this.transform.position = newPosition;
@@ -223,7 +222,7 @@ namespace UnityEngine.AI {
 
         // Walks straight toward the destination: there is no navigation mesh here.
         private void Update() {
-            if (this.hasPath && !this.isStopped) {
+            if (this.hasPath) {
                 this.transform.position = Vector3.MoveTowards(this.transform.position, this.destination, this.speed * Time.deltaTime);
             }
         }

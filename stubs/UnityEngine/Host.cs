@@ -12,14 +12,12 @@ namespace UnityEngine {
         internal sealed class Invocation {
             internal readonly MonoBehaviour owner;
             internal readonly string method;
-            internal readonly float repeat;
-            internal float due;
+            internal readonly float due;
 
-            internal Invocation(MonoBehaviour owner, string method, float due, float repeat) {
+            internal Invocation(MonoBehaviour owner, string method, float due) {
                 this.owner = owner;
                 this.method = method;
                 this.due = due;
-                this.repeat = repeat;
             }
         }
 
@@ -102,12 +100,7 @@ namespace UnityEngine {
                 if (invocation.due > Time.time + Epsilon) {
                     continue;
                 }
-                if (invocation.repeat > 0f && invocation.owner) {
-                    invocation.due += invocation.repeat;
-                }
-                else {
-                    invokes.Remove(invocation);
-                }
+                invokes.Remove(invocation);
                 if (invocation.owner) {
                     Call(invocation.owner, invocation.method);
                 }

@@ -9,8 +9,6 @@ namespace UnityEngine;
 public struct Vector2 {
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
-    public static Vector2 zero => new Vector2(0, 0);
-    public static Vector2 one => new Vector2(1, 1);
     public float magnitude => MathF.Sqrt(x * x + y * y);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -35,11 +33,7 @@ public struct Vector3 {
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 forward => new Vector3(0, 0, 1);
-    public static Vector3 back => new Vector3(0, 0, -1);
     public static Vector3 up => new Vector3(0, 1, 0);
-    public static Vector3 down => new Vector3(0, -1, 0);
-    public static Vector3 right => new Vector3(1, 0, 0);
-    public static Vector3 left => new Vector3(-1, 0, 0);
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => MathF.Sqrt(sqrMagnitude);
     public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
@@ -129,54 +123,22 @@ public struct Quaternion {
         float d = MathF.Min(MathF.Abs(Dot(a, b)), 1);
         return d > 1 - 1e-6f ? 0 : MathF.Acos(d) * 2 * Mathf.Rad2Deg;
     }
-    public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
-        t = Mathf.Clamp01(t);
-        float sb = Dot(a, b) < 0 ? -t : t;
-        return Norm(a.x * (1 - t) + b.x * sb, a.y * (1 - t) + b.y * sb, a.z * (1 - t) + b.z * sb, a.w * (1 - t) + b.w * sb);
-    }
-    public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {
-        t = Mathf.Clamp01(t);
-        float d = Dot(a, b), sign = d < 0 ? -1 : 1;
-        d = MathF.Abs(d);
-        if (d > 0.9995f) return Lerp(a, b, t);
-        float th = MathF.Acos(d), wa = MathF.Sin((1 - t) * th), wb = MathF.Sin(t * th) * sign;
-        return Norm(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-    }
-    private static Quaternion Norm(float x, float y, float z, float w) {
-        float n = MathF.Sqrt(x * x + y * y + z * z + w * w);
-        return new Quaternion(x / n, y / n, z / n, w / n);
-    }
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w);
 }
 
 public static class Mathf {
-    public const float PI = MathF.PI, Infinity = float.PositiveInfinity, Deg2Rad = PI / 180, Rad2Deg = 180 / PI, Epsilon = float.Epsilon;
+    public const float PI = MathF.PI, Infinity = float.PositiveInfinity, Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
     public static float Abs(float f) => MathF.Abs(f);
-    public static float Min(float a, float b) => a < b ? a : b;
-    public static float Max(float a, float b) => a > b ? a : b;
     public static float Min(params float[] v) => v.Length > 0 ? v.Min() : 0;
-    public static float Max(params float[] v) => v.Length > 0 ? v.Max() : 0;
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-    public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0, 1);
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static float MoveTowards(float current, float target, float maxDelta) =>
-        Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
     public static float Pow(float f, float p) => MathF.Pow(f, p);
     public static float DeltaAngle(float current, float target) {
         float d = (target - current) % 360;
         d = d < 0 ? d + 360 : d;
         return d > 180 ? d - 360 : d;
     }
-    public static float Sqrt(float f) => MathF.Sqrt(f);
-    public static float Sin(float f) => MathF.Sin(f);
-    public static float Cos(float f) => MathF.Cos(f);
-    public static float Atan2(float y, float x) => MathF.Atan2(y, x);
-    public static float Round(float f) => MathF.Round(f);
-    public static int RoundToInt(float f) => (int)MathF.Round(f);
-    public static int FloorToInt(float f) => (int)MathF.Floor(f);
-    public static float Sign(float f) => f >= 0 ? 1 : -1;
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
 }
 
 [Serializable]
@@ -185,12 +147,7 @@ public struct Color {
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public Color(float r, float g, float b) : this(r, g, b, 1) { }
     public static Color white => new Color(1, 1, 1);
-    public static Color black => new Color(0, 0, 0);
-    public static Color clear => new Color(0, 0, 0, 0);
     public static Color red => new Color(1, 0, 0);
-    public static Color green => new Color(0, 1, 0);
-    public static Color blue => new Color(0, 0, 1);
-    public static Color gray => new Color(0.5f, 0.5f, 0.5f);
     public static bool operator ==(Color x, Color y) {
         float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
         return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
@@ -210,13 +167,7 @@ public struct Rect {
     public float x, y, width, height;
     public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
-    public Vector2 position => new Vector2(x, y);
     public Vector2 size => new Vector2(width, height);
-    public Vector2 center => new Vector2(x + width / 2, y + height / 2);
-    public float xMin => x;
-    public float yMin => y;
-    public float xMax => x + width;
-    public float yMax => y + height;
 }
 
 [Serializable]

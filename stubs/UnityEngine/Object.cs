@@ -93,16 +93,7 @@ namespace UnityEngine {
 
         public T AddComponent<T>() where T : Component => (T)this.AddComponent(typeof(T));
         public T GetComponent<T>() => this.components.OfType<T>().FirstOrDefault();
-        public Component GetComponent(Type type) => this.components.FirstOrDefault(type.IsInstanceOfType);
         public T[] GetComponents<T>() => this.components.OfType<T>().ToArray();
-
-        public T GetComponentInChildren<T>() {
-            T own = this.GetComponent<T>();
-            return own != null ? own : this.transform.children.Where(c => c.gameObject.activeInHierarchy)
-                .Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c != null);
-        }
-
-        public bool CompareTag(string value) => this.tag == value;
 
         public void SendMessage(string methodName, object value = null) {
             foreach (Component component in this.components.ToArray()) {
@@ -123,10 +114,7 @@ namespace UnityEngine {
         public override string name { get => this.owner.name; set => this.owner.name = value; }
         public string tag { get => this.owner.tag; set => this.owner.tag = value; }
         public T GetComponent<T>() => this.owner.GetComponent<T>();
-        public Component GetComponent(Type type) => this.owner.GetComponent(type);
         public T[] GetComponents<T>() => this.owner.GetComponents<T>();
-        public T GetComponentInChildren<T>() => this.owner.GetComponentInChildren<T>();
-        public bool CompareTag(string value) => this.owner.tag == value;
         public void SendMessage(string methodName, object value = null) => this.owner.SendMessage(methodName, value);
     }
 
@@ -155,16 +143,7 @@ namespace UnityEngine {
 
     public class MonoBehaviour : Behaviour {
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine routine) => Host.coroutines.Remove(routine);
-        public void StopAllCoroutines() => Host.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this));
-        public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Invocation(this, methodName, Time.time + time, 0f));
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate) =>
-            Host.invokes.Add(new Host.Invocation(this, methodName, Time.time + time, repeatRate));
-
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this));
-        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName);
-        public bool IsInvoking(string methodName) => Host.invokes.Any(i => ReferenceEquals(i.owner, this) && i.method == methodName);
+        public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Invocation(this, methodName, Time.time + time));
     }
 
     public class Transform : Component, IEnumerable {
@@ -186,12 +165,8 @@ namespace UnityEngine {
 
         public Vector3 eulerAngles { get => this.rotation.eulerAngles; set => this.rotation = Quaternion.Euler(value); }
         public Vector3 localEulerAngles { get => this.localRotation.eulerAngles; set => this.localRotation = Quaternion.Euler(value); }
-        public Vector3 forward => this.rotation * Vector3.forward;
-        public Vector3 right => this.rotation * Vector3.right;
-        public Vector3 up => this.rotation * Vector3.up;
         public Transform root => this.parentTransform == null ? this : this.parentTransform.root;
         public int childCount => this.children.Count;
-        public Transform parent { get => this.parentTransform; set => this.SetParent(value); }
 
         public Vector3 TransformPoint(Vector3 point) {
             Vector3 local = this.localPosition + this.localRotation * Vector3.Scale(this.localScale, point);
@@ -244,7 +219,6 @@ namespace UnityEngine {
         }
 
         public void LookAt(Transform target) => this.LookAt(target.position);
-        public void Translate(Vector3 translation) => this.position += this.rotation * translation;
         public IEnumerator GetEnumerator() => this.children.ToList().GetEnumerator();
     }
 
@@ -263,7 +237,6 @@ namespace UnityEngine {
         }
 
         public Rect rect => new Rect(-this.pivot.x * this.sizeDelta.x, -this.pivot.y * this.sizeDelta.y, this.sizeDelta.x, this.sizeDelta.y);
-        public Vector2 anchoredPosition { get => this.localPosition; set => this.localPosition = new Vector3(value.x, value.y, this.localPosition.z); }
     }
 
     public class YieldInstruction { }
@@ -290,7 +263,6 @@ namespace UnityEngine {
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute {

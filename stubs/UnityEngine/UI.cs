@@ -46,9 +46,7 @@ namespace UnityEngine.UI {
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public sealed class Slider : Selectable {
-        public float value;
-    }
+    public sealed class Slider : Selectable { }
 }
 
 namespace UnityEngine.EventSystems {
