@@ -114,6 +114,11 @@ public abstract class GenericInterfaceController : MonoBehaviour {
     */
     public virtual void OnDestroy() {
         this.DisableInterface();
+        // A destroyed interface stops hearing loads and closed popups; the setup coroutine may not have run yet.
+        if (this.assetsController != null) {
+            this.assetsController.onInterfaceWasLoaded -= AllWasLoaded;
+            this.assetsController.onPopupWasClosed -= EnableInterface;
+        }
     }
 
     /**

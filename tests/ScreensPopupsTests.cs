@@ -44,16 +44,20 @@ public class ScreensPopupsTests {
         screenPrefab.GetComponent<CanvasGroup>().interactable = false;
         AddButton(screenPrefab.transform, "SettingsButton");
         Resources.Register("Interfaces/TitleScreen", screenPrefab);
-        GameController.current.GetAssetsController().LoadNewInterface(InterfacesName.TitleScreen, null, false);
+        Host.scenes["Upgrade"] = () => TestWorld.Canvas("Canvas");
+        // Asked for between frames, as a click is delivered.
+        GameController.current.GetAssetsController().LoadInterfaceInNewScene(SceneNames.Upgrade, InterfacesName.TitleScreen, true);
         Host.Run(0.2f);
         CanvasGroup screen = GameObject.Find("TitleScreen").GetComponent<CanvasGroup>();
+        Assert.Same(GameObject.Find("Canvas").transform, screen.transform.root);
         Assert.Same(screen.GetComponent<UpgradeScreenController>(), AssetsController.currentInterface);
         Assert.True(screen.interactable);
+        Assert.False(GameController.current.GetLoadingCanvas().enabled);
 
         Click("SettingsButton");
         Host.Frame();
         CanvasGroup popup = GameObject.Find("SettingsPopup").GetComponent<CanvasGroup>();
-        Assert.Equal(new Vector3(0, 1920, 0), popup.transform.localPosition);
+        Assert.Equal(new Vector3(0, Screen.height, 0), popup.transform.localPosition);
         Assert.False(screen.interactable || popup.interactable);
         Host.Run(0.5f);
         Assert.Equal(Vector3.zero, popup.transform.localPosition);
@@ -66,8 +70,14 @@ public class ScreensPopupsTests {
     }
 
     [Fact]
-    public void StartPopupClosesItself() {
+    public void StartPopupClosesItselfPastDestroyedScreens() {
         TestWorld.Boot();
+        Resources.Register("Interfaces/TitleScreen", Host.Prefab("Screen", typeof(RectTransform), typeof(UpgradeScreenController), typeof(CanvasGroup)));
+        AssetsController assets = GameController.current.GetAssetsController();
+        assets.LoadNewInterface(InterfacesName.TitleScreen, null, false);
+        Host.Run(0.2f);
+        assets.LoadNewInterface(InterfacesName.TitleScreen, GameObject.Find("TitleScreen"), false);
+        Host.Run(0.2f);
         GameObject popup = new GameObject("StartPopup", typeof(RectTransform));
         popup.transform.SetParent(GameObject.Find("Canvas").transform, false);
         popup.AddComponent<StartPopupController>();
@@ -76,6 +86,7 @@ public class ScreensPopupsTests {
         Assert.Equal(Vector3.zero, popup.transform.localPosition);
         Host.Run(0.7f);
         Assert.False(popup);
+        Assert.Empty(Host.errors);
     }
 
     [Fact]

@@ -197,7 +197,7 @@ namespace UnityEngine.SceneManagement {
     public static class SceneManager {
         internal static string activeScene = "";
 
-        // The load happens at the end of the frame: see Host.
+        // The load happens at the end of the frame, or before the next one when asked for between frames: see Host.
         public static void LoadScene(string sceneName) => Host.pendingScene = sceneName;
         public static Scene GetActiveScene() => new Scene { name = activeScene };
     }

@@ -84,6 +84,7 @@ namespace UnityEngine {
         }
 
         public static void Frame() {
+            LoadPendingScene();
             Time.Advance(frameTime);
             Time.inFrame = true;
             foreach (Behaviour b in Live()) {
@@ -117,6 +118,12 @@ namespace UnityEngine {
                     DestroyNow(entry.obj);
                 }
             }
+            LoadPendingScene();
+            Time.inFrame = false;
+        }
+
+        // A load asked for inside a frame happens at its end; one asked for between frames, before the next frame's messages.
+        private static void LoadPendingScene() {
             if (pendingScene != null) {
                 string scene = pendingScene;
                 pendingScene = null;
@@ -128,7 +135,6 @@ namespace UnityEngine {
                     build();
                 }
             }
-            Time.inFrame = false;
         }
 
         private static Behaviour[] Live() => behaviours.Where(b => !b.destroyed).ToArray();
