@@ -46,6 +46,8 @@ public class WavesController : MonoBehaviour {
         while (true) {
             Wave wave = this.waves[System.Math.Min(this.numberOfWave, this.waves.Count - 1)];
             yield return new WaitForSeconds(Mathf.Lerp(wave.secondsBetweenEnemiesMin, wave.secondsBetweenEnemiesMax, (float) this.random.NextDouble()));
+            // The wave may have changed during the wait.
+            wave = this.waves[System.Math.Min(this.numberOfWave, this.waves.Count - 1)];
             if (this.generating && this.enemies.FindAll(e => e.activeSelf).Count < wave.numberOfActiveEnemyPerWave) {
                 this.SpawnEnemy(wave.enemyOnWaves[this.random.Next(wave.enemyOnWaves.Length)].enemyType);
             }

@@ -70,13 +70,25 @@ public class WavesEnemiesTests {
     public void WaveSpawnsUpToItsLimitOnlyAtItsSpawnPoints() {
         TestWorld.Boot();
         Player(100).transform.position = new Vector3(0, 0, -50);
-        WavesController waves = Level(Wave(2, EnemyType.Enemy1));
+        WavesController waves = Level(Wave(2, EnemyType.Enemy1), Wave(1, EnemyType.Enemy2));
         waves.enemyPrefabs[0] = Enemy<Enemy1>(0);
+        waves.enemyPrefabs[1] = Enemy<Enemy2>(0);
         waves.StartSpawningEnemies();
         Host.Run(3);
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
         Assert.Equal(2, enemies.Length);
         Assert.All(enemies, e => Assert.Equal(A, e.transform.position));
+
+        // The wave changes while enemies spawn, as the zone-change cutscene does it.
+        waves.StopGeneratingWaves();
+        waves.numberOfWave++;
+        foreach (GameObject enemy in enemies) {
+            enemy.GetComponent<GenericEnemy>().KillEnemy();
+        }
+        waves.ContinueToGenerateWaves();
+        Host.Run(3);
+        GameObject spawned = Assert.Single(GameObject.FindGameObjectsWithTag("Enemy"));
+        Assert.Equal(("Enemy2", B), (spawned.name, spawned.transform.position));
     }
 
     [Fact]
