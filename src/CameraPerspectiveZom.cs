@@ -48,7 +48,7 @@ public partial class CameraPerspectiveZom : MonoBehaviour
                 // This drops by one per steady frame, not by elapsed time, so timeBeforeZoomIn
                 // counts frames.
                 heightTimer -= 1f;
-                if (heightTimer < 0)
+                if (heightTimer < 0 && !zoomInFurthur)
                 {
                     zoomTimer = 0f;
                     zoomInFurthur = true;
@@ -71,7 +71,7 @@ public partial class CameraPerspectiveZom : MonoBehaviour
             if (maxZ > maxJumpZoom) maxZ = maxJumpZoom;
             if (minZ > maxJumpZoom) minZ = maxJumpZoom;
 
-            fovClamped = Mathf.Clamp(16, minZ, maxZ);
+            fovClamped = Mathf.Clamp(Camera.main.fieldOfView, minZ, maxZ);
 
             if (zoomInFurthur) {
                 zoomTimer += Time.deltaTime;

@@ -83,7 +83,7 @@ public class Enemy4 : GenericEnemy
                     for (int i = 0; i < wavesController.spawningPointHolder[0].childCount; i++)
                     {
                         allDistances[i] =
-                            Vector3.Distance(transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
+                            Vector3.Distance(obj.transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
                         currentDistance = allDistances[i];
                         if (currentDistance < minDist)
                         {

@@ -67,7 +67,7 @@ public class Enemy6 : GenericEnemy
             float minDist = Mathf.Infinity;
             for (int i = 0; i < wavesController.spawningPointHolder[0].childCount; i++)
             {
-                allDistances[i] = Vector3.Distance(transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
+                allDistances[i] = Vector3.Distance(obj.transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
                 currentDistance = allDistances[i];
                 if (currentDistance < minDist)
                 {

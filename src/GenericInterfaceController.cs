@@ -16,7 +16,7 @@ public abstract class GenericInterfaceController : MonoBehaviour {
         * Metodo para activar la interfaz
     */
     private void OnEnable() {
-        // Runs on every enable, so each re-enable subscribes the handlers again.
+        // Runs on every enable; OnDisable removes the handlers, so each enable subscribes them once.
         StartCoroutine(this.InitializeGenericInterfaceController());
     }
 
@@ -32,14 +32,12 @@ public abstract class GenericInterfaceController : MonoBehaviour {
         Debug.Log($"INITIALIZE MORTII MASII {gameObject.name}");
         this.buttonsController = GameController.current.GetButtonsController();
         this.assetsController = GameController.current.GetAssetsController();
-        // Subscribed before the null-wait loops below, so this line throws if the buttons
-        // controller is still null.
-        this.buttonsController.onButtonDown += PerformClickActions;
 
         while (this.buttonsController == null) {
             this.buttonsController = GameController.current.GetButtonsController();
             yield return null;
         }
+        this.buttonsController.onButtonDown += PerformClickActions;
 
         while (this.assetsController == null) {
             this.assetsController = GameController.current.GetAssetsController();
@@ -107,6 +105,15 @@ public abstract class GenericInterfaceController : MonoBehaviour {
     }
 
     private void OnDisable() {
+        // A disabled or destroyed interface stops hearing clicks, loads and closed popups; the setup
+        // coroutine may not have run yet.
+        if (this.buttonsController != null) {
+            this.buttonsController.onButtonDown -= PerformClickActions;
+        }
+        if (this.assetsController != null) {
+            this.assetsController.onInterfaceWasLoaded -= AllWasLoaded;
+            this.assetsController.onPopupWasClosed -= EnableInterface;
+        }
     }
 
     /**
@@ -114,11 +121,6 @@ public abstract class GenericInterfaceController : MonoBehaviour {
     */
     public virtual void OnDestroy() {
         this.DisableInterface();
-        // A destroyed interface stops hearing loads and closed popups; the setup coroutine may not have run yet.
-        if (this.assetsController != null) {
-            this.assetsController.onInterfaceWasLoaded -= AllWasLoaded;
-            this.assetsController.onPopupWasClosed -= EnableInterface;
-        }
     }
 
     /**

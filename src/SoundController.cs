@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class SoundController : MonoBehaviour
@@ -237,6 +238,7 @@ public class SoundController : MonoBehaviour
 
             if (!_fadeIn)
             {
+                volumeChanged = true;
                 StartLoopSound(loop);
             }
             else
@@ -393,11 +395,14 @@ public class SoundController : MonoBehaviour
     {
         try
         {
-            loopAudioSource.volume = 0;
-            if (loopAudioSource.isPlaying)
+            if (loopAudioSource != null)
             {
-                loopAudioSource.Stop();
-                loopAudioSource.clip = null;
+                loopAudioSource.volume = 0;
+                if (loopAudioSource.isPlaying)
+                {
+                    loopAudioSource.Stop();
+                    loopAudioSource.clip = null;
+                }
             }
             fxAudioSource.volume = 0;
             if (fxAudioSource.isPlaying)
@@ -416,6 +421,7 @@ public class SoundController : MonoBehaviour
         if (stopAllSounds)
         {
             stopAllSounds = false;
+            loopAudioSource.volume = musicVolume;
             loopAudioSource.Play();
 
             fxAudioSource.volume = fxVolume;
@@ -484,7 +490,7 @@ public class SoundController : MonoBehaviour
         }
     }
 
-    public void FadeInSoundEffect(AudioSource targetAudioSource, float fadeTime)
+    public IEnumerator FadeInSoundEffect(AudioSource targetAudioSource, float fadeTime)
     {
         targetAudioSource.volume = 0;
         targetAudioSource.Play();
@@ -494,6 +500,7 @@ public class SoundController : MonoBehaviour
         while (targetAudioSource.volume < audioSourceMaxVoulme)
         {
             targetAudioSource.volume += (Time.deltaTime) / fadeTime;
+            yield return null;
         }
     }
 

@@ -99,7 +99,6 @@ public class SpecialWeaponPanel : MonoBehaviour {
         gameStatus.gameSaves.money -= gameConfig.playerProperties[currentPlayer].deffensiveProperties.upgradePrice[playerProperties.currentSpecialWeapon.level + 1];
 
         playerProperties.currentSpecialWeapon.level += 1;
-        playerProperties.armorLevel.level += 1;
         topInfoPanel.UpdateMoney();
         SetUpgradePrice();
         SetUpgradeLevelText();

@@ -15,7 +15,7 @@ public class TweenController : MonoBehaviour
         tweenParams.Add("ignoretimescale", true);
         tweenParams.Add("easetype", easeType);
         tweenParams.Add("oncomplete", OnCompleteMethod);
-        tweenParams.Add("oncompletetarget", this);
+        tweenParams.Add("oncompletetarget", this.gameObject);
         tweenParams.Add("name", name); //useful for stoping a tween
 
         switch (tweenType)
@@ -47,7 +47,7 @@ public class TweenController : MonoBehaviour
         tweenParams.Add("name", customTweenName);
         tweenParams.Add("easetype", easeType);
         tweenParams.Add("oncomplete", OnCompleteMethod);
-        tweenParams.Add("oncompletetarget", this);
+        tweenParams.Add("oncompletetarget", this.gameObject);
         switch (tweenType)
         {
             case FadeTween.FadeTo:
@@ -83,7 +83,7 @@ public class TweenController : MonoBehaviour
 
         if (onCompleteTarget == null)
         {
-            tweenParams.Add("oncompletetarget", this);
+            tweenParams.Add("oncompletetarget", this.gameObject);
         }
         else
         {

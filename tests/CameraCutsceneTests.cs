@@ -15,13 +15,17 @@ public class CameraCutsceneTests {
     public void FieldOfViewFollowsHeightUntilDeath() {
         TestWorld.Reset();
         Camera camera = new GameObject("MainCamera", typeof(Camera)) { tag = "MainCamera" }.GetComponent<Camera>();
+        camera.fieldOfView = 75;
         PlayerControllerNew player = WavesEnemiesTests.Player(10);
-        new GameObject("GameCamera", typeof(CameraPerspectiveZom));
+        new GameObject("GameCamera", typeof(CameraPerspectiveZom)).GetComponent<CameraPerspectiveZom>().timeBeforeZoomIn = 30;
         Host.Frame();
+        // 2 up, the range is 70 to 100: a view inside it holds for 30 frames, then closes in on 70.
         player.transform.position = new Vector3(0, 2, 0);
-        Host.Run(1);
+        Host.Run(0.4f);
+        Assert.Equal(75f, camera.fieldOfView);
+        Host.Run(3);
         float fov = camera.fieldOfView;
-        Assert.InRange(fov, 65, 70);
+        Assert.InRange(fov, 70, 71);
         player.HitPlayer(10);
         Host.Run(1);
         Assert.Equal(fov, camera.fieldOfView);

@@ -54,8 +54,12 @@ public class ScreensPopupsTests {
         Assert.True(screen.interactable);
         Assert.False(GameController.current.GetLoadingCanvas().enabled);
 
+        screen.gameObject.SetActive(false);
+        screen.gameObject.SetActive(true);
+        Host.Frame();
         Click("SettingsButton");
         Host.Frame();
+        Assert.Single(Object.FindObjectsOfType<SettingsPopup>());
         CanvasGroup popup = GameObject.Find("SettingsPopup").GetComponent<CanvasGroup>();
         Assert.Equal(new Vector3(0, Screen.height, 0), popup.transform.localPosition);
         Assert.False(screen.interactable || popup.interactable);

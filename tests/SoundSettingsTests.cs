@@ -27,13 +27,19 @@ public class SoundSettingsTests {
         Assert.Equal((0f, 0f, false), (loop.volume, fx.volume, loop.isPlaying));
         sound.ResumeAllSounds();
         Assert.True(loop.isPlaying);
-        Assert.Equal(1f, fx.volume);
+        Assert.Equal((1f, 1f), (loop.volume, fx.volume));
 
         sound.ChangeMusicState(0.5f);
         sound.SetFxVolume(-2f);
         Host.Frame();
         Assert.Equal((0.5f, 0f), (loop.volume, fx.volume));
         Assert.Equal(0.5f, BootSaveTests.Saved().musicVolume);
+
+        sound.AddLoopSound(GameController.soundHolder, "MainSounds/Game/Level", false);
+        sound.StartCoroutine(sound.FadeInSoundEffect(fx, 1f));
+        Host.Run(0.5f);
+        Assert.Equal(("Sounds/MainSounds/Game/Level", 0.5f), (loop.clip.name, loop.volume));
+        Assert.InRange(fx.volume, 0.3f, 0.7f);
     }
 
     [Fact]

@@ -52,7 +52,10 @@ public class UpgradeShopTests {
     public void PrimaryWeaponUpgradesToMax() => BuysUpToMax<PrimaryWeaponPanel>(0, s => s.currentGunWeapon.level);
 
     [Fact]
-    public void SpecialWeaponUpgradesToMax() => BuysUpToMax<SpecialWeaponPanel>(1, s => s.playerProperties[1].currentSpecialWeapon.level);
+    public void SpecialWeaponUpgradesToMax() {
+        BuysUpToMax<SpecialWeaponPanel>(1, s => s.playerProperties[1].currentSpecialWeapon.level);
+        Assert.Equal(0, BootSaveTests.Saved().playerProperties[1].armorLevel.level);
+    }
 
     [Fact]
     public void ShortMoneyBuysNothing() {

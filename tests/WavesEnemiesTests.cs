@@ -63,6 +63,9 @@ public class WavesEnemiesTests {
         if (enemy is Enemy4 boss) {
             boss.rightWeapon = boss.leftWeapon = boss.upperWeapon = weapon.transform;
         }
+        if (enemy is Enemy6 sentinel) {
+            sentinel.upperWeapon = weapon.transform;
+        }
         return prefab;
     }
 
@@ -110,19 +113,25 @@ public class WavesEnemiesTests {
     }
 
     [Fact]
-    public void BossDeathEndsBossWaveAndSendsOthersToNearestSpawnPoint() {
+    public void BossDeathEndsBossWaveAndSendsOthersToNearestSpawnPoint() => BossDeath<Enemy4>(EnemyType.Enemy4, "DEFEAT THE VANGUARD ");
+
+    [Fact]
+    public void SentinelDeathEndsBossWaveAndSendsOthersToNearestSpawnPoint() => BossDeath<Enemy6>(EnemyType.Enemy6, "DEFEAT THE SENTINEL ");
+
+    // The boss comes out at B; each other enemy, on its way from A to the player, goes back to A.
+    static void BossDeath<T>(EnemyType boss, string info) where T : GenericEnemy {
         TestWorld.Boot();
         InGameController inGame = InGame();
         Player(1000);
-        WavesController waves = Level(Wave(2, EnemyType.Enemy1), Wave(3, EnemyType.Enemy4));
+        WavesController waves = Level(Wave(2, EnemyType.Enemy1), Wave(3, boss));
         waves.enemyPrefabs[0] = Enemy<Enemy1>(5);
-        waves.enemyPrefabs[3] = Enemy<Enemy4>(0);
+        waves.enemyPrefabs[(int) boss] = Enemy<T>(0);
         waves.StartSpawningEnemies();
         Host.Run(1);
         waves.numberOfWave = 1;
         Host.Run(1);
         Assert.True(LevelController.isBossWave);
-        Assert.Equal("DEFEAT THE VANGUARD ", inGame.infoText.text);
+        Assert.Equal(info, inGame.infoText.text);
         Assert.Equal(B, LevelController.currentBoss.transform.position);
         waves.StopGeneratingWaves();
         LevelController.currentBoss.HitEnemy(1000);
@@ -130,7 +139,7 @@ public class WavesEnemiesTests {
         Host.Run(6);
         Enemy1[] others = Object.FindObjectsOfType<Enemy1>();
         Assert.Equal(2, others.Length);
-        Assert.All(others, e => Assert.Equal(B, e.transform.position));
+        Assert.All(others, e => Assert.Equal(A, e.transform.position));
     }
 
     [Fact]
