@@ -14,7 +14,7 @@ public partial class CameraPerspectiveZom : MonoBehaviour
     public float timeBeforeZoomIn;
 
     float curHeight;
-    bool zoomInFurthur;
+    bool zoomInFurther;
     float zoomTimer;
 
     float zoomFactor = 1.0f;
@@ -42,16 +42,16 @@ public partial class CameraPerspectiveZom : MonoBehaviour
                 curHeight = yPlayer;
                 heightTimer = timeBeforeZoomIn;
                 zoomFactor = 1f;
-                zoomInFurthur = false;
+                zoomInFurther = false;
             } else
             {
                 // This drops by one per steady frame, not by elapsed time, so timeBeforeZoomIn
                 // counts frames.
                 heightTimer -= 1f;
-                if (heightTimer < 0 && !zoomInFurthur)
+                if (heightTimer < 0 && !zoomInFurther)
                 {
                     zoomTimer = 0f;
-                    zoomInFurthur = true;
+                    zoomInFurther = true;
                 }
             }
 
@@ -73,7 +73,7 @@ public partial class CameraPerspectiveZom : MonoBehaviour
 
             fovClamped = Mathf.Clamp(Camera.main.fieldOfView, minZ, maxZ);
 
-            if (zoomInFurthur) {
+            if (zoomInFurther) {
                 zoomTimer += Time.deltaTime;
                 // Lerp clamps its factor to 1, so once zoomTimer passes one second the target
                 // stays at minZ.

@@ -8,10 +8,10 @@ public partial class DestroyersController : MonoBehaviour
 
     private void Awake()
     {
-        StartCoroutine(Instantiate());
+        StartCoroutine(FindCamera());
     }
 
-    private IEnumerator Instantiate()
+    private IEnumerator FindCamera()
     {
         cameraPos = GameObject.Find("Camera");
 

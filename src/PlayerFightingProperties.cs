@@ -79,7 +79,7 @@ public class PrimaryWeaponProperties
     internal BulletProperties bulletProperties;
     [SerializeField]
     internal AudioSource audioSource;
-    internal float bulletFiered;
+    internal float bulletFired;
 }
 
 [Serializable]
@@ -110,7 +110,7 @@ public class SecondaryWeaponProperties
     internal BulletProperties bulletProperties;
     [SerializeField]
     internal AudioSource audioSource;
-    internal float bulletFiered;
+    internal float bulletFired;
 }
 
 [Serializable]
@@ -135,7 +135,7 @@ public class SpecialWeaponProperties
     internal BulletProperties bulletProperties;
     [SerializeField]
     internal AudioSource audioSource;
-    internal float bulletFiered;
+    internal float bulletFired;
 }
 
 [Serializable]

@@ -63,7 +63,7 @@ public class PrimaryWeaponPanel : MonoBehaviour
         {
             // The achievement is submitted every time the text is refreshed at max level,
             // including from Start on each load.
-            GameController.current.GetAchievementManager().SumbitAchievement(AchievementName.achievement_upgrader);
+            GameController.current.GetAchievementManager().SubmitAchievement(AchievementName.achievement_upgrader);
             upgradeLevelText.text = "LEVEL MAX"; 
         }
     }

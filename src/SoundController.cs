@@ -23,7 +23,7 @@ public class SoundController : MonoBehaviour
 
     private bool fadeOutLoop;
     private bool fadeIn;
-    private Object soundName;
+    private Object loadedSound;
     private bool fadeOutComplete;
     private bool startNewLoop;
     private bool stopAllSounds;
@@ -225,7 +225,7 @@ public class SoundController : MonoBehaviour
     {
         try
         {
-            soundName = LoadSoundByName(sound, "Sounds");
+            loadedSound = LoadSoundByName(sound, "Sounds");
             if (loopAudioSource == null)
             {
                 loopAudioSource = soundHolder.AddComponent<AudioSource>();
@@ -259,7 +259,7 @@ public class SoundController : MonoBehaviour
         }
         catch
         {
-            Debug.Log("something is wrong with " + soundName.name);
+            Debug.Log("something is wrong with " + loadedSound.name);
         }
 
     }
@@ -269,7 +269,7 @@ public class SoundController : MonoBehaviour
     /// </summary>
     public void AddSpecialSound(GameObject soundHolder, string sound)
     {
-        soundName = LoadSoundByName(sound, "Sounds");
+        loadedSound = LoadSoundByName(sound, "Sounds");
         if (specialAudioSource == null)
         {
             specialAudioSource = soundHolder.AddComponent<AudioSource>();
@@ -280,14 +280,14 @@ public class SoundController : MonoBehaviour
             specialAudioSource.volume = 0;
         }
 
-        specialAudioSource.clip = (AudioClip)soundName;
+        specialAudioSource.clip = (AudioClip)loadedSound;
         specialAudioSource.loop = true;
         specialAudioSource.playOnAwake = true;
         specialAudioSource.Play();
     }
     public void AddSpecialPowerSound(GameObject soundHolder, string sound)
     {
-        soundName = LoadSoundByName(sound, "Sounds");
+        loadedSound = LoadSoundByName(sound, "Sounds");
         if (specialPowerAudioSource == null)
         {
             specialPowerAudioSource = soundHolder.AddComponent<AudioSource>();
@@ -298,7 +298,7 @@ public class SoundController : MonoBehaviour
             specialPowerAudioSource.volume = 0;
         }
 
-        specialPowerAudioSource.clip = (AudioClip)soundName;
+        specialPowerAudioSource.clip = (AudioClip)loadedSound;
         specialPowerAudioSource.loop = true;
         specialPowerAudioSource.playOnAwake = true;
         specialPowerAudioSource.Play();
@@ -356,7 +356,7 @@ public class SoundController : MonoBehaviour
 
     private void StartLoopSound(bool loop = true)
     {
-        loopAudioSource.clip = (AudioClip)soundName;
+        loopAudioSource.clip = (AudioClip)loadedSound;
         loopAudioSource.loop = loop;
         loopAudioSource.playOnAwake = true;
         loopAudioSource.Play();
@@ -463,19 +463,19 @@ public class SoundController : MonoBehaviour
 
     private void FadeInSound(AudioSource targetAudioSource, float fadeTime)
     {
-        float audioSourceMaxVoulme;
+        float audioSourceMaxVolume;
         if (targetAudioSource == loopAudioSource)
         {
-            audioSourceMaxVoulme = musicVolume;
+            audioSourceMaxVolume = musicVolume;
         }
         else
         {
-            audioSourceMaxVoulme = fxVolume;
+            audioSourceMaxVolume = fxVolume;
         }
 
         if (!stopAllSounds)
         {
-            if (targetAudioSource.volume < audioSourceMaxVoulme)
+            if (targetAudioSource.volume < audioSourceMaxVolume)
             {
                 targetAudioSource.volume += (Time.deltaTime);
             }
@@ -495,9 +495,9 @@ public class SoundController : MonoBehaviour
         targetAudioSource.volume = 0;
         targetAudioSource.Play();
 
-        float audioSourceMaxVoulme = 1f;
+        float audioSourceMaxVolume = 1f;
 
-        while (targetAudioSource.volume < audioSourceMaxVoulme)
+        while (targetAudioSource.volume < audioSourceMaxVolume)
         {
             targetAudioSource.volume += (Time.deltaTime) / fadeTime;
             yield return null;

@@ -76,7 +76,7 @@ public class SpecialWeaponPanel : MonoBehaviour {
         {
             // This runs whenever the text is refreshed at the top level, including on every Start,
             // so the achievement may be submitted repeatedly.
-            GameController.current.GetAchievementManager().SumbitAchievement(AchievementName.achievement_upgrader);
+            GameController.current.GetAchievementManager().SubmitAchievement(AchievementName.achievement_upgrader);
             upgradeLevelText.text = "LEVEL MAX";
         }
     }
