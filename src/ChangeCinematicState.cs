@@ -24,7 +24,7 @@ public partial class ChangeCinematicState : MonoBehaviour
         Camera.main.GetComponent<AmplifyColorEffect>().BlendAmount = 0.5f;
         player.GetChild(1).GetComponent<SkinnedMeshRenderer>().enabled = false;
         // The double spawns at the player's exact pose, so the swap is not visible.
-        currentPlayerCutscene = Instantiate(playerCutscene, new Vector3(player.position.x, player.position.y, player.position.z), player.rotation);
+        currentPlayerCutscene = Instantiate(playerCutscene, player.position, player.rotation);
         // The save's currentPlayer is used as an index and must be below playerTextures.Length.
         currentPlayerCutscene.transform.GetChild(0).GetComponent<SkinnedMeshRenderer>().material = playerTextures[GameController.current.GetGameStatus().gameSaves.currentPlayer];
         playerCameraDistances = new float[cinematicCameras.Length];

@@ -51,10 +51,9 @@ public class Enemy4 : GenericEnemy
     {
         base.HitEnemy(value);
         InGameController.TriggerWaveChangedEvent();
-        Enemy4 enemy4 = this;
-        LevelController.currentBoss = enemy4;
+        LevelController.currentBoss = this;
 
-        if (enemy4)
+        if (this)
         {
             lifeBarGO.SetActive(false);
         }
@@ -77,14 +76,12 @@ public class Enemy4 : GenericEnemy
                 {
                     obj.GetComponent<GenericEnemy>().followPlayer = false;
 
-                    float[] allDistances = new float[wavesController.spawningPointHolder[0].childCount];
                     float currentDistance;
                     float minDist = Mathf.Infinity;
                     for (int i = 0; i < wavesController.spawningPointHolder[0].childCount; i++)
                     {
-                        allDistances[i] =
+                        currentDistance =
                             Vector3.Distance(obj.transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
-                        currentDistance = allDistances[i];
                         if (currentDistance < minDist)
                         {
                             minDist = currentDistance;

@@ -45,9 +45,8 @@ public class Enemy6 : GenericEnemy
     {
         base.HitEnemy(value);
         InGameController.TriggerWaveChangedEvent();
-        Enemy6 enemy6 = this;
-        LevelController.currentBoss = enemy6;
-        if (enemy6)
+        LevelController.currentBoss = this;
+        if (this)
         {
             lifeBarGO.SetActive(false);
         }
@@ -62,13 +61,11 @@ public class Enemy6 : GenericEnemy
         {
             obj.GetComponent<GenericEnemy>().followPlayer = false;
 
-            float[] allDistances = new float[wavesController.spawningPointHolder[0].childCount];
             float currentDistance;
             float minDist = Mathf.Infinity;
             for (int i = 0; i < wavesController.spawningPointHolder[0].childCount; i++)
             {
-                allDistances[i] = Vector3.Distance(obj.transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
-                currentDistance = allDistances[i];
+                currentDistance = Vector3.Distance(obj.transform.position, wavesController.spawningPointHolder[0].GetChild(i).position);
                 if (currentDistance < minDist)
                 {
                     minDist = currentDistance;

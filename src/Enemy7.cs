@@ -50,10 +50,9 @@ public class Enemy7 : GenericEnemy
     {
         base.HitEnemy(value);
         InGameController.TriggerWaveChangedEvent();
-        Enemy7 enemy7 = this;
-        LevelController.currentBoss = enemy7;
+        LevelController.currentBoss = this;
 
-        if (enemy7)
+        if (this)
         {
             lifeBarGO.SetActive(false);
         }

@@ -3,11 +3,6 @@ using UnityEngine;
 public class ExitPopupController : GenericPopup {
 
 	private InGameController inGameController;
-	
-	public ExitPopupController() {
-	
-	
-	}
 
 	public override void Start () {
         base.Start();

@@ -19,9 +19,6 @@ public class GenericEnemy : MonoBehaviour {
     private float fullLife;
     private float nextHit;
 
-    public GenericEnemy() {
-    }
-
     public virtual void Awake() {
         this.fullLife = this.life;
         this.target = GameObject.FindGameObjectWithTag("Player").transform;

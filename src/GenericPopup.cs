@@ -33,7 +33,7 @@ public abstract partial class GenericPopup : MonoBehaviour {
         // The popup is stretched to the full size of the current scene canvas.
         this.canvas = GameController.current.GetCanvas().transform as RectTransform;
 
-        this.rectTransform.localScale = new Vector3(1, 1, 1);
+        this.rectTransform.localScale = Vector3.one;
         this.SetSize(new Vector2(this.canvas.rect.width, this.canvas.rect.height));
     
         // Popups already placed in the scene skip the slide-in and are left non-interactive until

@@ -65,15 +65,12 @@ public class SaveController
 
     public T Deserialize<T>(byte[] content) where T : class, new()
     {
-        T tmp = new T();
         Environment.SetEnvironmentVariable("MONO_REFLECTION_SERIALIZER", "yes");
 
         MemoryStream memStream = new MemoryStream(content);
         BinaryFormatter bFormatter = new BinaryFormatter();
         bFormatter.Binder = new VersionDeserializationBinder();
-        tmp = bFormatter.Deserialize(memStream) as T;
-
-        return tmp;
+        return bFormatter.Deserialize(memStream) as T;
     }
 
     public sealed class VersionDeserializationBinder : SerializationBinder

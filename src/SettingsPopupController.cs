@@ -1,11 +1,6 @@
 using UnityEngine;
 
 public class SettingsPopupController : GenericPopup {
-	
-	public SettingsPopupController() {
-	
-	
-	}
 
 	public override void Start () {
         base.Start();

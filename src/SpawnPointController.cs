@@ -10,8 +10,6 @@ public class SpawnPointController : MonoBehaviour
     /// </summary>
     public int[] wavesActive;
 
-    public SpawnPointController() { }
-
     // Start is called before the first frame update
     void Start(){}
 
