@@ -3,7 +3,7 @@ using Cinemachine;
 using UnityEngine.AI;
 using Xunit;
 
-// Issue 10: the game camera, the zone-change cutscene and the destroyers.
+// The game camera, the zone-change cutscene and the destroyers.
 public class CameraCutsceneTests {
     static GameObject Child(Transform parent, string name, params System.Type[] components) {
         GameObject child = new GameObject(name, components);

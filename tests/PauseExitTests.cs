@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: the pause popup and the exit confirmation.
+// The pause popup and the exit confirmation.
 public class PauseExitTests {
     // The Game scene's layer, level and pause panel (inactive, above the screen), the exit popup's prefab and the level's music.
     static PausePopup Game() {

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: the tutorial, the weapon switch and the special button.
+// The tutorial, the weapon switch and the special button.
 public class TutorialUiTests {
     [Fact]
     public void TutorialPlaysThroughAndStaysSeenWithItsMoney() {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 8: waves, enemies and bosses, the special weapon, the player's death.
+// Waves, enemies and bosses, the special weapon, the player's death.
 public class WavesEnemiesTests {
     static readonly Vector3 A = new Vector3(0, 0, 20), B = new Vector3(20, 0, 0), C = new Vector3(-20, 0, 0);
 
